@@ -115,6 +115,10 @@ public abstract class CharacterMovement : MonoBehaviour {
 	/// </summary>
 	private void ProcessState()
 	{
+		if (KnockDown ()) {
+			this.SetTriggerAndState ("GoIdle",CharacterState.IDLE);
+			return;
+		}
 		if (CurrentState.CurrentState == CharacterState.IDLE) 
 		{
 			if (!IsGrounded ()) {

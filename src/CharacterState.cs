@@ -1,0 +1,8 @@
+public enum CharacterState
+{
+	IDLE,
+	WALKING,
+	JUMPING,
+	GOING_DOWN,
+	GOING_UP
+}

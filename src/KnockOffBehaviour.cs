@@ -1,0 +1,7 @@
+/// <summary>
+/// Something that knocks down a character standing in it while IsKnockingOff is true.
+/// </summary>
+public interface KnockOffBehaviour
+{
+	bool IsKnockingOff ();
+}
