@@ -234,7 +234,7 @@ namespace UnityEngine
 		static double FrameTime, FixedTime;
 		static int Building;
 
-		public static int FrameCount { get; private set; }
+		internal static int FrameCount { get; private set; }
 
 		/// <summary>Every object of the running scene, in creation order.</summary>
 		public static IReadOnlyList<GameObject> SceneObjects { get { return Objects; } }
