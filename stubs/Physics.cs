@@ -33,24 +33,25 @@ namespace UnityEngine
 		public Vector2 size = new Vector2 (1, 1);
 		public Vector2 offset;
 
-		Vector2 Center { get { return new Vector2 (transform.position.x + offset.x, transform.position.y + offset.y); } }
-
-		Vector2 Half {
-			get {
-				Vector3 scale = transform.lossyScale;
-				return new Vector2 (Math.Abs (size.x * scale.x) / 2, Math.Abs (size.y * scale.y) / 2);
-			}
+		/// <summary>The box's centre and half size in the world.</summary>
+		(Vector2 center, Vector2 half) Box ()
+		{
+			Vector3 position = transform.position, scale = transform.lossyScale;
+			return (new Vector2 (position.x + offset.x, position.y + offset.y), new Vector2 (Math.Abs (size.x * scale.x) / 2, Math.Abs (size.y * scale.y) / 2));
 		}
 
 		/// <summary>How far the point lies outside the box on each axis, 0 inside.</summary>
 		internal Vector2 Outside (Vector2 point)
 		{
-			return new Vector2 (Math.Max (0, Math.Abs (point.x - Center.x) - Half.x), Math.Max (0, Math.Abs (point.y - Center.y) - Half.y));
+			var (center, half) = Box ();
+			return new Vector2 (Math.Max (0, Math.Abs (point.x - center.x) - half.x), Math.Max (0, Math.Abs (point.y - center.y) - half.y));
 		}
 
 		internal bool Overlaps (BoxCollider2D other)
 		{
-			return Math.Abs (Center.x - other.Center.x) < Half.x + other.Half.x && Math.Abs (Center.y - other.Center.y) < Half.y + other.Half.y;
+			var (center, half) = Box ();
+			var (otherCenter, otherHalf) = other.Box ();
+			return Math.Abs (center.x - otherCenter.x) < half.x + otherHalf.x && Math.Abs (center.y - otherCenter.y) < half.y + otherHalf.y;
 		}
 	}
 
