@@ -95,6 +95,8 @@ public class LevelInit : MonoBehaviour
 						TextureScale.Point (localTexture, BackgroundScaleFactor, BackgroundScaleFactor);
 					}
 					colors = localTexture.GetPixels (0, 0, BackgroundScaleFactor, BackgroundScaleFactor);
+					Destroy (original);
+					Destroy (localTexture);
 
 					// The renderer's tint is multiplied in because the baked texture would
 					// otherwise lose it.

@@ -114,9 +114,11 @@ public class PlayerMovement : CharacterMovement
 			if (IsHidden () == false) {
 				AudioManager.Instance.PlaySFX ("Audio/FreeSFX/human_face_punch");
 				Busted ();
+				break;
 			} else if (collider.gameObject.name.Equals ("Detective")) {
 				AudioManager.Instance.PlaySFX ("Audio/FreeSFX/human_face_punch");
 				Busted ();
+				break;
 			}
 		}
 	}

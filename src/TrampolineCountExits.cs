@@ -34,12 +34,12 @@ public class TrampolineCountExits : MonoBehaviour
 					break;
 				}
 			}
-			// Find returns null for a cell name that does not exist, so cells near the grid edge
-			// would throw here.
-			if (left.layer == LayerMask.NameToLayer ("Ground") && leftBack.layer == LayerMask.NameToLayer ("Background")) {
+			// Find returns null for a cell name that does not exist, so cells beyond the grid edge
+			// are skipped.
+			if (left != null && left.layer == LayerMask.NameToLayer ("Ground") && leftBack.layer == LayerMask.NameToLayer ("Background")) {
 				NumberOfExits++;
 			}
-			if (right.layer == LayerMask.NameToLayer ("Ground") && rightBack.layer == LayerMask.NameToLayer ("Background")) {
+			if (right != null && right.layer == LayerMask.NameToLayer ("Ground") && rightBack.layer == LayerMask.NameToLayer ("Background")) {
 				NumberOfExits++;
 			}
 		}

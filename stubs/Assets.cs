@@ -46,6 +46,13 @@ namespace UnityEngine
 
 		public int height { get; private set; }
 
+		internal override bool Gone { get { return pixels == null; } }
+
+		internal override void Release ()
+		{
+			pixels = null;
+		}
+
 		public Texture2D (int width, int height) : this (width, height, TextureFormat.RGBA32, true)
 		{
 		}

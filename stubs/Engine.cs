@@ -41,6 +41,16 @@ namespace UnityEngine
 			return (T)(Object)Engine.Clone ((GameObject)(Object)original);
 		}
 
+		// As in Unity, Destroy frees what the object holds; the scripts destroy only textures.
+		public static void Destroy (Object target)
+		{
+			target.Release ();
+		}
+
+		internal virtual void Release ()
+		{
+		}
+
 		public static void DontDestroyOnLoad (Object target)
 		{
 			((target as Component)?.gameObject ?? (GameObject)target).kept = true;
