@@ -29,7 +29,7 @@ public class IntroEnemyMovement : MonoBehaviour
 			transform.Translate (-1.5f * Time.deltaTime, 0, 0);
 		} else {
 			transform.Translate (1.5f * Time.deltaTime, 0, 0);
-			GetComponent<SkeletonAnimation> ().skeleton.flipX = true;
+			GetComponent<SkeletonAnimation> ().skeleton.FlipX = true;
 		}
 	}
 }

@@ -31,8 +31,6 @@ namespace Spine
 	public class Skeleton
 	{
 		public bool FlipX;
-
-		public bool flipX { get { return FlipX; } set { FlipX = value; } }
 	}
 
 	public class Event
