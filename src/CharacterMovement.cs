@@ -35,10 +35,7 @@ public abstract class CharacterMovement : MonoBehaviour {
             Direction = 1;
         }
 
-
-        {
-            MaskKnockDown = 1 << LayerMask.NameToLayer("KnockDown");
-        }
+        MaskKnockDown = 1 << LayerMask.NameToLayer("KnockDown");
     }
 
 	public void Init()
@@ -48,10 +45,10 @@ public abstract class CharacterMovement : MonoBehaviour {
 
     private void SwitchSide(){
 		if (transform.position.x > RIGHT) {
-            transform.Translate (-Mathf.Abs(-41), 0, 0);
+            transform.Translate (-41, 0, 0);
 		}
 		else if (transform.position.x < LEFT) {
-            transform.Translate (Mathf.Abs(-41), 0, 0);
+            transform.Translate (41, 0, 0);
         }
 	}
 
@@ -83,7 +80,7 @@ public abstract class CharacterMovement : MonoBehaviour {
         EnableAnimations();
 
         // The skeleton faces right unflipped, so only Direction -1 flips it.
-        skeletonAnimation.skeleton.FlipX = Direction == 1 ? false : true;
+        skeletonAnimation.skeleton.FlipX = Direction != 1;
 
 		SwitchSide ();
 
@@ -149,8 +146,7 @@ public abstract class CharacterMovement : MonoBehaviour {
 			// For example, Speed 0.2 gives time = 10, and with fixedDeltaTime 0.02 the jump lasts
 			// until TimeSinceStart passes 0.2.
 			float time = jumpHeight /Speed;
-			float distance = time * Time.fixedDeltaTime;
-			float maxTime = distance;
+			float maxTime = time * Time.fixedDeltaTime;
 			if (CurrentState.TimeSinceStart() <= maxTime) {
 				transform.Translate (Speed * Direction, 0.025f, 0);
 			} else{
@@ -253,10 +249,10 @@ public abstract class CharacterMovement : MonoBehaviour {
 	/// </summary>
 	private bool _hasPassage(int direction)
 	{
-		Vector2 left = transform.position;
-		left.x += 1 * direction;
-		left.y += 0.5f;
-		return !checkBottomCollisionWithLayer ("Wall", left);
+		Vector2 side = transform.position;
+		side.x += direction;
+		side.y += 0.5f;
+		return !checkBottomCollisionWithLayer ("Wall", side);
 	}
 
 	protected bool HasLeftPassage()
@@ -280,8 +276,7 @@ public abstract class CharacterMovement : MonoBehaviour {
 	/// </summary>
 	public static bool checkBottomCollisionWithLayer(string layerName, Vector2 groundPoint,out Collider2D colliderResult)
 	{
-		int LayerName = LayerMask.NameToLayer (layerName);
-		int layerMask = 1 << LayerName;
+		int layerMask = 1 << LayerMask.NameToLayer (layerName);
 		Collider2D[] cols = Physics2D.OverlapPointAll (groundPoint,layerMask);
 		if (cols.Length >0) {
 			colliderResult = cols [0];
@@ -367,17 +362,17 @@ public abstract class CharacterMovement : MonoBehaviour {
         }
     }
 
-    private void FireAnimatorTrigger(string namea)
+    private void FireAnimatorTrigger(string trigger)
     {
         string animationToEnter = "Idle";
 
-        if (namea.Equals("GoIdle"))
+        if (trigger.Equals("GoIdle"))
         {
             // 42/60 is about 0.7 playback speed for idle.
             skeletonAnimation.timeScale = 42f / 60f;
             animationToEnter = "idle";
         }
-        else if (namea.Equals("GoWalk"))
+        else if (trigger.Equals("GoWalk"))
         {
             // Walk playback follows movement speed. For example, Speed 0.2 gives a time scale of
             // 2.8.
@@ -385,25 +380,25 @@ public abstract class CharacterMovement : MonoBehaviour {
             animationToEnter = "walk";
 
         }
-        else if (namea.Equals("GoJumpTo"))
+        else if (trigger.Equals("GoJumpTo"))
         {
             skeletonAnimation.timeScale = 1;
             animationToEnter = "jump2";
 
         }
-        else if (namea.Equals("GoJumpOut"))
+        else if (trigger.Equals("GoJumpOut"))
         {
             skeletonAnimation.timeScale = 1;
             animationToEnter = "jump";
 
         }
-        else if (namea.Equals("GoFall"))
+        else if (trigger.Equals("GoFall"))
         {
             skeletonAnimation.timeScale = 1;
             animationToEnter = "falling";
 
         }
-        else if (namea.Equals("GoUp"))
+        else if (trigger.Equals("GoUp"))
         {
             skeletonAnimation.timeScale = 1;
             animationToEnter = "falling";

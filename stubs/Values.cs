@@ -140,11 +140,6 @@ namespace UnityEngine
 		{
 			return Math.Max (a, b);
 		}
-
-		public static float Abs (float value)
-		{
-			return Math.Abs (value);
-		}
 	}
 
 	public static class Random
