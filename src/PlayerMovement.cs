@@ -54,7 +54,7 @@ public class PlayerMovement : CharacterMovement
 	
 	private void CheckLevelEnd ()
 	{
-		Vector2 mycenter = (Vector2)transform.position;
+		Vector2 mycenter = transform.position;
 		// The probe sits one unit above the transform position, so the position is taken to be at
 		// the feet.
 		mycenter.y++;
@@ -78,7 +78,7 @@ public class PlayerMovement : CharacterMovement
 	
 	private void RobObjects ()
 	{
-		Vector2 mycenter = (Vector2)transform.position;
+		Vector2 mycenter = transform.position;
 		mycenter.y++;
 		Collider2D[] colliders = Physics2D.OverlapCircleAll (mycenter, 0.6f, MaskRobObjects);
 		foreach (Collider2D collider in colliders) {
@@ -105,7 +105,7 @@ public class PlayerMovement : CharacterMovement
 		if (GodMode) {
 			return;
 		}
-		Vector2 mycenter = (Vector2)transform.position;
+		Vector2 mycenter = transform.position;
 		mycenter.y += 0.5f;
 		Collider2D[] colliders = Physics2D.OverlapCircleAll (mycenter, 0.25f, MaskEnemies);
 		foreach (Collider2D collider in colliders) {
@@ -139,7 +139,7 @@ public class PlayerMovement : CharacterMovement
 
 	public bool IsHidden ()
 	{
-		return checkBottomCollisionWithLayer ("HideSpot", (Vector2)(transform.position + new Vector3 (0, 0.5f)));
+		return checkBottomCollisionWithLayer ("HideSpot", transform.position + new Vector3 (0, 0.5f));
 	}
 
 	protected override void ProcessPreState ()
@@ -151,7 +151,7 @@ public class PlayerMovement : CharacterMovement
 	{
 		// Capture is checked while idle or walking; while going down only loot and exits are
 		// checked.
-		if ((int)CurrentState.CurrentState == (int)CharacterState.IDLE) {
+		if (CurrentState.CurrentState == CharacterState.IDLE) {
 			CheckDeath ();
 		} else if (CurrentState.CurrentState == CharacterState.WALKING) {
 			CheckDeath ();
@@ -189,15 +189,15 @@ public class PlayerMovement : CharacterMovement
 	private void UpdateGameTime ()
 	{
 		GameManager.LevelTime -= Time.deltaTime;
-		const float LOOSEWARNINGTIME = 30f;
-		if (GameManager.LevelTime < LOOSEWARNINGTIME) {
+		const float LOSEWARNINGTIME = 30f;
+		if (GameManager.LevelTime < LOSEWARNINGTIME) {
 			// True only on the frame that crosses 30 s, so the ticking clock starts once.
-			if ((GameManager.LevelTime + Time.deltaTime) >= LOOSEWARNINGTIME) {
+			if ((GameManager.LevelTime + Time.deltaTime) >= LOSEWARNINGTIME) {
 				AudioManager.Instance.PlaySFX ("Audio/FreeSFX/mantle_clock_heavy_low_tick_tock", "clock");
 			}
 			// Clock volume grows from 0 at 30 s left to 1 at 0 s; for example 15 s left gives 0.5.
-			float phaseMarkRatio = 1 - GameManager.LevelTime / LOOSEWARNINGTIME;
-			AudioManager.Instance.AdditionalSFXChannels ["clock"].volume = phaseMarkRatio;
+			float clockVolume = 1 - GameManager.LevelTime / LOSEWARNINGTIME;
+			AudioManager.Instance.AdditionalSFXChannels ["clock"].volume = clockVolume;
 		}
 		// At zero the clock stops, the siren plays and the player is caught; Busted pauses the
 		// game, so this runs once.

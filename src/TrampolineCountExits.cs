@@ -6,9 +6,9 @@ public class TrampolineCountExits : MonoBehaviour
 	/// Offsets turn world coordinates into LevelCell grid indices; the grid's Y index grows
 	/// downward.
 	/// </summary>
-	const float XOFFSET = 19.5f / 1f;
+	const float XOFFSET = 19.5f;
 
-	const float YOFFSET = 11.5f / 1f;
+	const float YOFFSET = 11.5f;
 
 	public int NumberOfExits;
 
@@ -29,7 +29,7 @@ public class TrampolineCountExits : MonoBehaviour
 			GameObject me = GameObject.Find ("LevelCell_" + px + "_" + i);
 			// The trampoline's own row is skipped; another trampoline higher up ends the scan.
 			if (i < py) {
-				Vector2 occupied = (Vector2)me.transform.position;
+				Vector2 occupied = me.transform.position;
 				if (CharacterMovement.checkBottomCollisionWithLayer ("Trampoline", occupied)) {
 					break;
 				}
