@@ -10,7 +10,7 @@ public class NewIntro : MonoBehaviour
 
 	bool startMusic2;
 
-	// To control menino parado em pÃ©
+	// To control menino parado em pé
 	bool moving;
 	int counter;
 
@@ -28,7 +28,7 @@ public class NewIntro : MonoBehaviour
 		AudioManager.Instance.TheMusicSource.PlayOneShot (Resources.Load ("Audio/FreeSFX/comedy_jazz_music") as AudioClip);
 	}
 	
-	// Disparado quando acontece a animaÃ§Ã£o
+	// Disparado quando acontece a animação
 	public void processEvent(Spine.AnimationState state, int trackIndex, Spine.Event evento) {
 		
 		// Events are matched by their text, so renamed Spine events stop the walk.
