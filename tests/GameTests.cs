@@ -8,8 +8,8 @@ using UnityEngine.UI;
 using Xunit;
 using static Play;
 
-/// <summary>One test a job of the game, through the host's scenes.</summary>
-public class JobTests
+/// <summary>One test for each thing the game does, through the host's scenes.</summary>
+public class GameTests
 {
 	/// <summary>Runs frames until the condition holds, at most the given game time.</summary>
 	static bool Until (Func<bool> condition, float seconds = 10)
